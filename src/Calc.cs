@@ -267,12 +267,36 @@ namespace Gassmann
             return rhotemp;
         }
         /// <summary>
+        /// Velocity of pure water in m/s (Batzle and Wang, 1992), with Temp in °C and Pressure in
+        /// MPa: the vwsum that Kbrine takes. For example, 20 °C and 0.1 MPa give about 1482.
+        /// </summary>
+        public static double Vwsum(double Pressure, double Temp)
+        {
+            double[,] w = new double[,]
+            {
+                { 1402.85, 1.524, 3.437e-3, -1.197e-5 },
+                { 4.871, -0.0111, 1.739e-4, -1.628e-6 },
+                { -0.04783, 2.747e-4, -2.135e-6, 1.237e-8 },
+                { 1.487e-4, -6.503e-7, -1.455e-8, 1.327e-10 },
+                { -2.197e-7, 7.987e-10, 5.230e-11, -4.614e-13 }
+            };
+            double vtemp = 0.0;
+            for (int i = 0; i < 5; i++)
+            {
+                for (int j = 0; j < 4; j++)
+                {
+                    vtemp += w[i, j] * Math.Pow(Temp, i) * Math.Pow(Pressure, j);
+                }
+            }
+            return vtemp;
+        }
+        /// <summary>
         /// vwsum is the pure-water term supplied by the caller. Salinity corrections are added to
         /// it before squaring into a modulus.
         /// </summary>
         public static double Kbrine(double Pressure, double Temp, double Salinity, double vwsum, double Rhobrine)
         {
-            double f1 = 1170 - 9.6 * Temp + 0.055 * Math.Pow(Pressure, 2.0) - 0.000085 * Math.Pow(Temp, 3.0) + 2.6 * Pressure;
+            double f1 = 1170 - 9.6 * Temp + 0.055 * Math.Pow(Temp, 2.0) - 0.000085 * Math.Pow(Temp, 3.0) + 2.6 * Pressure;
             double f2 = -0.0029 * Temp * Pressure;
             double f3 = -0.0476 * Math.Pow(Pressure, 2.0);
             double f4 = vwsum + Salinity * (f1 + f2 + f3) + Math.Pow(Salinity, 1.5) * (780 - 10 * Pressure + 0.16 * Math.Pow(Pressure, 2.0)) - 1820 * Math.Pow(Salinity, 2.0);
