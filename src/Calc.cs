@@ -177,9 +177,9 @@ namespace Gassmann
             double Kdry = (Ksat * f1 - Kmatrix) / f2;
             return Kdry;
         }
-        public static double Rhoflsub(double Swsub, double dRhobrine, double Rho0)
+        public static double Rhoflsub(double Swsub, double dRhobrine, double Rhohyc)
         {
-            double rtemp = Swsub * dRhobrine + (1.0 - Swsub) * Rho0;
+            double rtemp = Swsub * dRhobrine + (1.0 - Swsub) * Rhohyc;
             return rtemp;
         }
         public static double Kflsub(double Swsub, double Kbrine, double Khc)
