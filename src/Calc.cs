@@ -147,8 +147,8 @@ namespace Gassmann
         {
             double k1 = Vsh * Kclay + (1.0 - Vsh) * Kqtz;
             double k2 = 1.0 / ((Vsh / Kclay) + (1.0 - Vsh) / Kqtz);
-            double klambda = 0.5 * (k1 + k2);
-            return klambda;
+            double khill = 0.5 * (k1 + k2);
+            return khill;
         }
         public static double Rhoflinitial(double Swinitial, double dRhobrine, double Rhohyc)
         {
