@@ -317,10 +317,10 @@ namespace Gassmann
             double A1 = 0.45 + 8.0 * Math.Pow(0.56 - 1.0 / Tpr, 2.0);
             double A2 = Math.Exp(-A1 * (Math.Pow(Ppr, 1.2) / Tpr));
             double A3 = 0.109 * Math.Pow(3.85 - Tpr, 2.0) * A2;
-            // A4 is the gas compressibility factor. 28.8 * SGgas is the gas molar mass relative to
+            // Z is the gas compressibility factor. 28.8 * SGgas is the gas molar mass relative to
             // air, so density = M * P / (Z * R * T).
-            double A4 = (0.03 + 0.00527 * Math.Pow(3.5 - Tpr, 3.0)) * Ppr + 0.642 * Tpr - 0.007 * Math.Pow(Tpr, 4.0) - 0.52 + A3;
-            double rhotemp = 28.8 * SGgas * Pressure / (A4 * R * T);
+            double Z = (0.03 + 0.00527 * Math.Pow(3.5 - Tpr, 3.0)) * Ppr + 0.642 * Tpr - 0.007 * Math.Pow(Tpr, 4.0) - 0.52 + A3;
+            double rhotemp = 28.8 * SGgas * Pressure / (Z * R * T);
             return rhotemp;
         }
         public static double Khycg(double Pressure, double Temp, double SGgas)
@@ -332,7 +332,7 @@ namespace Gassmann
             double A2 = Math.Exp(-A1 * (Math.Pow(Ppr, 1.2) / Tpr));
             double A3 = 0.109 * Math.Pow(3.85 - Tpr, 2.0) * A2;
             double T10 = 0.03 + 0.00527 * Math.Pow(3.5 - Tpr, 3.0);
-            double Ta = T10 * Ppr + 0.642 * Tpr - 0.007 * Math.Pow(Tpr, 4.0) - 0.52 + A3;
+            double Z = T10 * Ppr + 0.642 * Tpr - 0.007 * Math.Pow(Tpr, 4.0) - 0.52 + A3;
             // T11 is the derivative of the A3 term with respect to Ppr, and T12 is then dZ/dPpr.
             double T11 = 0.109 * Math.Pow(3.85 - Tpr, 2.0) * A2 * (-1.2 * Math.Pow(Ppr, 0.2) / Tpr * A1);
             double T12 = T10 + T11;
@@ -341,7 +341,7 @@ namespace Gassmann
             double T13 = 0.85 + 5.6 / (Ppr + 2.0) + 27.1 / Math.Pow(Ppr + 3.5, 2) - 8.7 * Math.Exp(-0.65 * (Ppr + 1.0));
             // Modulus = P * T13 / (1 - (Ppr / Z) * dZ/dPpr), divided by 1000 to scale the pressure
             // units. The denominator reaching zero gives an infinite result.
-            double T14 = (Pressure * T13 / 1000.0) * (1.0 / (1 - Ppr / Ta * T12));
+            double T14 = (Pressure * T13 / 1000.0) * (1.0 / (1 - Ppr / Z * T12));
             return T14;
         }
     }
